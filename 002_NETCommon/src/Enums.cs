@@ -1,0 +1,33 @@
+namespace NETCommon
+{
+    public enum Unit
+    {
+        Inch, Cm, Mm,
+    }
+
+    public enum FileFolderBrowserExtensionType
+    {
+        OpenFile,
+        SaveFile,
+        BrowseFolder,
+    }
+}
+
+namespace NETCommon.FS
+{
+    public enum TrackingType
+    {
+        FolderEvents,
+        TimerBased,
+    }
+}
+
+namespace NETCommon.DataAccess
+{
+    public enum ConnectionType
+    {
+        SQLServer = 1,
+        Oracle = 2,
+        SQLServerCompact = 3,
+    }
+}

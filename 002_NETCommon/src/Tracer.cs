@@ -1,0 +1,12 @@
+using System.Diagnostics;
+
+
+namespace NETCommon
+{
+	public static class Tracer
+	{
+        public static void Trace(string format, params object[] args)
+        { }
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace NETCommon.UI.Controls
+{
+    public enum ImageAlignEnum
+    {
+        Left, Right
+    }
+}
