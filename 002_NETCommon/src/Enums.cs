@@ -13,15 +13,6 @@ namespace NETCommon
     }
 }
 
-namespace NETCommon.FS
-{
-    public enum TrackingType
-    {
-        FolderEvents,
-        TimerBased,
-    }
-}
-
 namespace NETCommon.DataAccess
 {
     public enum ConnectionType

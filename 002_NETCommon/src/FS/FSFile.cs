@@ -1,5 +1,4 @@
 using System;
-using NETExpress.Common;
 using NETCommon.Shell;
 using System.Xml;
 using System.IO;
@@ -37,6 +36,10 @@ namespace NETCommon.FS
         /// <param name="el"></param>
         public override void ReadFromXml(System.Xml.XmlElement el)
         {
+            ElementRW rw = new ElementRW(el);
+            FilePath = rw.GetString("FilePath");
+            RootFolderPath = rw.GetString("RootFolderPath");
+            FolderPath = rw.GetString("FolderPath");
         }
 
         /// <summary>
@@ -46,6 +49,12 @@ namespace NETCommon.FS
         /// <param name="writeElement"></param>
         public override void WriteToXml(System.Xml.XmlWriter writer, bool writeElement)
         {
+            using (ElementRW rw = new ElementRW(writer, writeElement ? "FSFile" : null))
+            {
+                rw.WriteString("FilePath", filePath);
+                rw.WriteString("RootFolderPath", root);
+                rw.WriteString("FolderPath", folderPath);
+            }
         }
 
         /// <summary>

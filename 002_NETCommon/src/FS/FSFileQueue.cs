@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NETExpress.Common;
 using System.Threading;
 
 namespace NETCommon.FS

@@ -380,7 +380,7 @@ namespace NETCommon.FS
                 readTask = null;
             };
 
-            readTask.Start(null);
+            readTask.Start((object)null);
         }
 
         /// <summary>

@@ -29,6 +29,7 @@ namespace NETCommon.UI
         private void ProcessClick()
         {
             if (frm == null) return;
+            OnBeforeDisplayed(EventArgs.Empty);
             if (frm.Visible)
             {
                 frm.Activate();

@@ -46,7 +46,7 @@ namespace NETCommon.Variables
                 dictFolders["COMMON_APPDATA_FOLDER"] = fldr = this["COMMON_APPDATA_FOLDER"] = NETCommon.Shell.Folders.GetCommonAppDataFolder();
                 dictFolders["MYDOCUMENTS_FOLDER"] = fldr = this["MYDOCUMENTS_FOLDER"] = Folders.GetMyDocumentsFolder();
                 dictFolders["DESKTOP_FOLDER"] = fldr = this["DESKTOP_FOLDER"] = Folders.GetDesktopFolder();
-                dictFolders["MAYCOMPUTER_FOLDER"] = fldr = this["MAYCOMPUTER_FOLDER"] = Folders.GetMAYComputerFolder();
+                dictFolders["MAYCOMPUTER_FOLDER"] = fldr = this["MAYCOMPUTER_FOLDER"] = Folders.GetGalviVelFolder();
                 dictFolders["TEMP_FOLDER"] = fldr = this["TEMP_FOLDER"] = Folders.GetTempFolder();
                 dictFolders["PROGRAM_FILES_FOLDER"] = fldr = this["PROGRAM_FILES_FOLDER"] = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             }
@@ -54,7 +54,7 @@ namespace NETCommon.Variables
 
         public string Solve(string template, string replaceWith, bool replaceInvalidFileNameChars)
         {
-            return Solve(template, true, replaceWith, true);
+            return Solve(template, replaceInvalidFileNameChars, replaceWith, true);
         }
 
 

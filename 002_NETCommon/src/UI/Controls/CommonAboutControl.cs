@@ -22,12 +22,12 @@ namespace NETCommon.UI.Controls
 
         public CommonAboutControl() {
             InitializeComponent();
-            // Looks for LicMan.exe in the folder returned by Folders.GetMAYComputerFolder; any
+            // Looks for LicMan.exe in the folder returned by Folders.GetGalviVelFolder; any
             // failure, such as a missing file, is ignored and nothing is shown. The using disposes
             // the returned Process object at once, and the started program keeps running.
             this.btnPAM.Click += (sender, e) => {
                 try {
-                    string licManPath = Path.Combine(Folders.GetMAYComputerFolder(), "LicMan.exe");
+                    string licManPath = Path.Combine(Folders.GetGalviVelFolder(), "LicMan.exe");
                     using (Process.Start(licManPath)) { }
                 } catch { }
             };

@@ -1,7 +1,0 @@
-namespace NETCommon.UI.Controls
-{
-    public enum ImageAlignEnum
-    {
-        Left, Right
-    }
-}
