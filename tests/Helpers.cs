@@ -5,6 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
+// The UI tests share one display and its keyboard focus.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     static class Helpers
@@ -19,6 +22,15 @@ namespace Tests
             string dir = Path.Combine(Path.GetTempPath(), "nctests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>Copies a program of the build with its libraries into a new folder; returns its path.</summary>
+        public static string CopyProgram(string exe)
+        {
+            string dir = NewTempDir();
+            foreach (string file in Directory.GetFiles(BinDir, "*.dll").Concat(new[] { exe, exe + ".config" }))
+                File.Copy(Path.Combine(BinDir, file), Path.Combine(dir, Path.GetFileName(file)));
+            return Path.Combine(dir, exe);
         }
 
         /// <summary>Runs a program of the build under mono, as its users start it.</summary>
