@@ -105,11 +105,21 @@ namespace NETCommon
         /// </summary>
         public T Find(Predicate<T> pred)
         {
-            // Returns the first match in dequeue order, or null if nothing matches.
-            foreach (T t in queue)
+            // Returns the first match in dequeue order, or null if nothing matches or the lock
+            // cannot be taken.
+            if (!AcquireLock())
+                return null;
+            try
             {
-                if (pred(t) == true)
-                    return t;
+                foreach (T t in queue)
+                {
+                    if (pred(t) == true)
+                        return t;
+                }
+            }
+            finally
+            {
+                ReleaseLock();
             }
             return null;
         }
