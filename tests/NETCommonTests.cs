@@ -144,7 +144,7 @@ namespace Tests
         [Theory]
         [InlineData("", 1, -1)]
         [InlineData("3-1", 1, -1)]
-        [InlineData("a", 1, -1)]
+        [InlineData("1-b", 1, -1)]
         [InlineData("1-2-3", 1, -1)]
         [InlineData("0", 1, -1)]
         [InlineData("2-6", 1, 5)]

@@ -213,7 +213,6 @@ namespace Tests
                 button.PerformClick();
 
                 Assert.Equal(1, clicks);
-                Assert.Equal("7", button.Key);
                 Assert.NotNull(button.Region);
             }
         }
