@@ -77,6 +77,14 @@ namespace Tests
             return true;
         }
 
+        /// <summary>Polls the condition for up to 20 seconds and asserts that it came true.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                System.Threading.Thread.Sleep(100);
+            Xunit.Assert.True(condition());
+        }
+
         /// <summary>Runs the action while a timer closes each modal dialog it opens; returns their captions.</summary>
         public static List<string> CloseDialogs(Action action)
         {

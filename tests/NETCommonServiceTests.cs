@@ -142,8 +142,7 @@ namespace Tests
                 try
                 {
                     Assert.True(Helpers.PressReturnIn("Configuration folder"));
-                    for (int i = 0; i < 100 && !File.ReadAllText(example + ".config").Contains("APPNAME"); i++)
-                        System.Threading.Thread.Sleep(100);
+                    Helpers.WaitFor(() => File.ReadAllText(example + ".config").Contains("APPNAME"));
                     Assert.Contains("ConfigFolder=\"%USER_APPDATA_FOLDER%\\%APPNAME%\"", File.ReadAllText(example + ".config"));
                     Assert.False(p.HasExited);
                 }

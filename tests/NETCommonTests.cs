@@ -28,13 +28,6 @@ namespace Tests
             return doc.DocumentElement;
         }
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-                Thread.Sleep(100);
-            Assert.True(condition());
-        }
-
         [Fact]
         public void CommandLine_ReadsOptionsAndQuotedValues()
         {
@@ -257,7 +250,7 @@ namespace Tests
             queue.Enqueue("b", false);
             queue.Enqueue("c", true);
 
-            WaitFor(() => queue.Find(s => s == "c") != null);
+            Helpers.WaitFor(() => queue.Find(s => s == "c") != null);
             Assert.Null(queue.Find(s => s == "z"));
             Assert.Equal("a", queue.Dequeue());
             Assert.Equal("b", queue.Dequeue());
@@ -279,7 +272,7 @@ namespace Tests
             function.Run(d => function.RaiseStatus(1), "x");
 
             Assert.True(done.WaitOne(10000));
-            WaitFor(() => events.Count == 3);
+            Helpers.WaitFor(() => events.Count == 3);
             Assert.Contains("started x", events);
             Assert.Contains("status 1", events);
             Assert.Contains("completed x", events);
@@ -313,7 +306,7 @@ namespace Tests
             Process.Start("chmod", "+x " + sleeper).WaitForExit();
             using (Process p = Process.Start(sleeper, "60"))
             {
-                WaitFor(() => Process.GetProcessesByName("ncsleeper").Length > 0);
+                Helpers.WaitFor(() => Process.GetProcessesByName("ncsleeper").Length > 0);
                 ProcessHelper.KillProcess("ncsleeper");
                 Assert.True(p.WaitForExit(10000));
             }
@@ -352,7 +345,7 @@ namespace Tests
                 File.WriteAllText(Path.Combine(dir, "skip.txt"), "x");
                 File.WriteAllText(Path.Combine(dir, "new.pdf"), "x");
 
-                WaitFor(() => queue.SafeCount > 0);
+                Helpers.WaitFor(() => queue.SafeCount > 0);
                 FSFile file = queue.Dequeue();
                 Assert.Equal(Path.Combine(dir, "new.pdf"), file.FilePath);
                 Assert.Equal(dir, file.RootFolderPath);
@@ -372,7 +365,7 @@ namespace Tests
 
             folder.ReadAllFiles();
 
-            WaitFor(() => !folder.IsReadingFiles && queue.SafeCount > 0);
+            Helpers.WaitFor(() => !folder.IsReadingFiles && queue.SafeCount > 0);
             Assert.Equal(Path.Combine(dir, "old.pdf"), queue.Dequeue().FilePath);
         }
 
