@@ -213,7 +213,9 @@ namespace Tests
                 button.PerformClick();
 
                 Assert.Equal(1, clicks);
-                Assert.NotNull(button.Region);
+                RectangleF[] scans = button.Region.GetRegionScans(new System.Drawing.Drawing2D.Matrix());
+                Assert.Contains(scans, scan => scan.Contains(20, 20));
+                Assert.DoesNotContain(scans, scan => scan.Contains(0, 0));
             }
         }
 
@@ -222,7 +224,7 @@ namespace Tests
         {
             using (ComboBox combo = new ComboBox())
             {
-                ColorComboBoxExtension colors = new ColorComboBoxExtension { ComboBox = combo };
+                ColorComboBoxExtension colors = new ColorComboBoxExtension(combo);
                 int changes = 0;
                 colors.SelectedColorChanged += (s, e) => changes++;
 

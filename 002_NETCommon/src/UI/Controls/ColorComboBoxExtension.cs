@@ -81,7 +81,7 @@ namespace NETCommon.UI.Controls
         public ColorComboBoxExtension(ComboBox comboBox)
             : base()
         {
-            this.comboBox = comboBox;
+            ComboBox = comboBox;
         }
         public ColorComboBoxExtension()
             : this(null)

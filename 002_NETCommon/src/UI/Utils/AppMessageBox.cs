@@ -40,7 +40,7 @@ namespace NETCommon.UI.Utils
         /// <param name="warning">Text to display</param>
         public static void DisplayWarning(string warning)
         {
-            DisplayMessage(title, warning, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            DisplayMessage(title, warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         /// <summary>

@@ -73,6 +73,7 @@ namespace NETCommon.UI.Controls.TouchScreen
 
             path.AddArc(r.Left, r.Bottom - er, er, er, 90, 90);
             path.AddLine(r.Left, r.Top + er / 2, r.Left, r.Bottom - er / 2);
+            path.CloseFigure();
 
             return path;
         }
