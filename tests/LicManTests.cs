@@ -16,6 +16,7 @@ namespace Tests
     {
         private const string AppsKey = @"SOFTWARE\GalviVel\Applications";
         private const string LicenseKey = @"SOFTWARE\GalviVel\License";
+        private const string ProxyKey = @"SOFTWARE\GalviVel\Proxy";
 
         private readonly string appId = "T" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
         private readonly string licMan = Helpers.CopyProgram("LicMan.exe");
@@ -101,6 +102,12 @@ namespace Tests
                 Assert.True(p.WaitForExit(30000));
             }
             Assert.Null(Value(LicenseKey, appId));
+
+            // The saved proxy password is kept encrypted and reads back as given.
+            new global::LicMan.Proxy { Password = "proxy-secret" }.Save();
+            Assert.NotEqual("proxy-secret", Value(ProxyKey, "proxy-password"));
+            Assert.Equal("proxy-secret", new global::LicMan.Proxy().Password);
+            Registry.LocalMachine.DeleteSubKey(ProxyKey, false);
         }
 
         [Fact]

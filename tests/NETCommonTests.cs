@@ -31,13 +31,15 @@ namespace Tests
         [Fact]
         public void CommandLine_ReadsOptionsAndQuotedValues()
         {
-            CommandLine cl = new CommandLine(new[] { "/SRC=\"in file.pdf\"", "/log", "/n=5", "/ok=true" });
+            CommandLine cl = new CommandLine(new[] { "/SRC=\"in file.pdf\"", "/log", "/n=5", "/ok=true", "/cs=Data Source=x;Key=a==" });
 
             Assert.True(cl.IsOptionExists("src"));
             Assert.Equal("in file.pdf", cl.GetString("Src", ""));
             Assert.Equal("", cl.GetString("log", "default"));
             Assert.Equal(5, cl.GetInt32("n", 0));
             Assert.True(cl.GetBool("ok", false));
+            Assert.True(cl.GetBool("log", false));
+            Assert.Equal("Data Source=x;Key=a==", cl.GetString("cs", ""));
         }
 
         [Fact]
@@ -229,7 +231,7 @@ namespace Tests
         public void DbxReader_WalksTheRecordsOfOneName()
         {
             NETCommon.DataAccess.DbxReader reader = new NETCommon.DataAccess.DbxReader(
-                Xml("<rows><row><id>1</id><on>true</on></row><other/><row><id>2</id></row></rows>"), "row");
+                Xml("<rows><row><id>1</id><on>true</on></row><other/><row><id>2</id><n/></row></rows>"), "row");
 
             Assert.True(reader.Read());
             Assert.Equal(1, reader.GetInt32("id", 0));
@@ -237,6 +239,7 @@ namespace Tests
             Assert.True(reader.Read());
             Assert.Equal(2, reader.GetInt32("id", 0));
             Assert.False(reader.GetBool("on", false));
+            Assert.Equal(4, reader.GetInt32("n", 4));
             Assert.Equal("", reader.GetString("name"));
             Assert.False(reader.Read());
             Assert.False(reader.Read());
@@ -299,6 +302,55 @@ namespace Tests
         }
 
         [Fact]
+        public void AsyncTask_StartedAgain_CancelWaitsForTheWork_AndARestartFromTheHandlerKeepsRunning()
+        {
+            SimpleAsyncTask task = null;
+            ManualResetEvent looping = new ManualResetEvent(false);
+            bool stopped = false;
+            task = new SimpleAsyncTask(d =>
+            {
+                if (!"loop".Equals(d))
+                    return;
+                looping.Set();
+                for (int i = 0; i < 1000 && !task.IsCancellationPending; i++)
+                    Thread.Sleep(10);
+                Thread.Sleep(200);
+                stopped = true;
+            });
+            task.AsyncOperationFinished += (s, e) => { if ("again".Equals(e.Data)) task.Start("loop"); };
+
+            task.Start((object)null);
+            Assert.True(task.WaitForEnd(10000));
+            Helpers.WaitFor(() => !task.IsBusy);
+            task.Start("loop");
+            Assert.True(looping.WaitOne(10000));
+            Assert.True(task.Cancel(true));
+            Assert.True(stopped);
+
+            Helpers.WaitFor(() => !task.IsBusy);
+            looping.Reset();
+            task.Start("again");
+            Assert.True(looping.WaitOne(10000));
+            Assert.True(task.IsBusy);
+            Assert.True(task.Cancel(true));
+        }
+
+        [Fact]
+        public void SimpleAsyncTask_WaitForEndOnTheUiThread_DoesNotNeedThatThread()
+        {
+            bool ended = false;
+            Thread ui = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+                ended = SimpleAsyncTask.Start(d => { }).WaitForEnd(3000);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            Assert.True(ended);
+        }
+
+        [Fact]
         public void ProcessHelper_KillsProcessesByName()
         {
             string sleeper = Path.Combine(dir, "ncsleeper");
@@ -353,6 +405,40 @@ namespace Tests
             finally
             {
                 folder.StopTracking();
+            }
+        }
+
+        [Fact]
+        public void FSFileQueue_KeepsFilesInUse_AndTakesEnqueuesWhileItWaitsForThem()
+        {
+            List<FileStream> locks = new List<FileStream>();
+            FSFileQueue queue = new FSFileQueue();
+            try
+            {
+                for (int i = 0; i < 8; i++)
+                {
+                    string path = Path.Combine(dir, "locked" + i + ".pdf");
+                    locks.Add(new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None));
+                    queue.Enqueue(new FSFile { FilePath = path }, false);
+                    if (i == 0)
+                    {
+                        Assert.Null(queue.Dequeue());
+                        Assert.Equal(1, queue.SafeCount);
+                    }
+                }
+                string free = Path.Combine(dir, "free.pdf");
+                File.WriteAllText(free, "x");
+
+                System.Threading.Tasks.Task<FSFile> dequeue = System.Threading.Tasks.Task.Run(() => queue.Dequeue());
+                Thread.Sleep(200);
+                queue.Enqueue(new FSFile { FilePath = free }, false);
+
+                Assert.Null(dequeue.Result);
+                Assert.Equal(9, queue.SafeCount);
+            }
+            finally
+            {
+                locks.ForEach(s => s.Dispose());
             }
         }
 

@@ -52,6 +52,12 @@ namespace Tests
                 Assert.Same(item.Image, right.HeaderControl.Image);
                 Assert.True(second.Top >= right.HeaderControl.Bottom);
                 Assert.Same(item, events.Last());
+
+                NavigationItem bare = new NavigationItem();
+                navigation.Items.Add(bare);
+                Find<TreeView>(navigation, "tree").SelectedNode = bare;
+                Assert.False(second.Visible);
+                Assert.Same(bare, events.Last());
             }
         }
 
@@ -216,6 +222,14 @@ namespace Tests
                 RectangleF[] scans = button.Region.GetRegionScans(new System.Drawing.Drawing2D.Matrix());
                 Assert.Contains(scans, scan => scan.Contains(20, 20));
                 Assert.DoesNotContain(scans, scan => scan.Contains(0, 0));
+
+                using (Form form = new Form())
+                {
+                    form.Controls.Add(button);
+                    button.DialogResult = DialogResult.OK;
+                    button.PerformClick();
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
             }
         }
 

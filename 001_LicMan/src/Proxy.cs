@@ -41,7 +41,7 @@ namespace LicMan
                     key.SetValue("proxy-address", address);
                     key.SetValue("proxy-port", port);
                     key.SetValue("proxy-user", user);
-                    key.SetValue("proxy-password", Password);
+                    key.SetValue("proxy-password", password);
                     key.Close();
             }
             catch (Exception e)
@@ -91,7 +91,7 @@ namespace LicMan
                         o = key.GetValue("proxy-password");
                         if (o != null)
                         {
-                            Password = (string)o;
+                            password = (string)o;
                         }
 
 

@@ -98,6 +98,8 @@ namespace NETCommon
                 completed = true;
                 asyncOp = null;
                 th = null;
+                if (e != null)
+                    e.Close();
             }
         }
 
@@ -109,13 +111,14 @@ namespace NETCommon
                 throw new InvalidOperationException("The async function was not specified");
             if (completed)
                 throw new InvalidOperationException("The operation was completed");
+            // Made before the thread starts, so a Cancel right after Run can wait on it.
+            try
+            {
+                e = new ManualResetEvent(false);
+            }
+            catch { }
             th = new Thread(new ParameterizedThreadStart(delegate(object x)
                 {
-                    try
-                    {
-                        e = new ManualResetEvent(false);
-                    }
-                    catch { }
                     Post(fnStarted, x);
                     try
                     {

@@ -83,7 +83,8 @@ namespace NETCommon
 
         public void Syncronize()
         {
-            worker.ReportProgress(0);
+            if (worker != null)
+                worker.ReportProgress(0);
         }
 
         public event EventHandler Sync;

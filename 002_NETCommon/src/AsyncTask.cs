@@ -42,14 +42,17 @@ namespace NETCommon
                             data, e.Error));
                         try
                         {
-                            worker.Dispose();
+                            ((BackgroundWorker)sender).Dispose();
                         }
                         catch
                         {
 
                         }
-                        worker = null;
+                        // A handler may have started the task again; that new worker stays.
+                        if (worker == sender)
+                            worker = null;
                     });
+            endEvent.Reset();
             worker.RunWorkerAsync(data);
         }
 
@@ -187,13 +190,21 @@ namespace NETCommon
 
         protected override void AsyncOperation(object data)
         {
-            asyncFunction(data);
+            try
+            {
+                asyncFunction(data);
+            }
+            finally
+            {
+                // Set on the worker thread, so a wait on the UI thread does not need that thread.
+                endEvent.Set();
+            }
         }
 
-        protected override void OnAsyncOperationFinished(AsyncOperationFinishedEventArgs e)
+        public override void Start(object data)
         {
-            base.OnAsyncOperationFinished(e);
-            endEvent.Set();
+            endEvent.Reset();
+            base.Start(data);
         }
 
         public bool WaitForEnd(int timeOut)

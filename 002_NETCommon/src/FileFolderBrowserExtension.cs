@@ -32,9 +32,11 @@ namespace NETCommon
             string path = "";
             if (Type == FileFolderBrowserExtensionType.BrowseFolder)
             {
-                SWF.FolderBrowserDialog dlg = new SWF.FolderBrowserDialog();
-                if (!string.IsNullOrEmpty(str)) dlg.SelectedPath = str;
-                if (dlg.ShowDialog() == SWF.DialogResult.OK) path = dlg.SelectedPath;
+                using (SWF.FolderBrowserDialog dlg = new SWF.FolderBrowserDialog())
+                {
+                    if (!string.IsNullOrEmpty(str)) dlg.SelectedPath = str;
+                    if (dlg.ShowDialog() == SWF.DialogResult.OK) path = dlg.SelectedPath;
+                }
             }
             else
             {
@@ -47,7 +49,8 @@ namespace NETCommon
                 {
                     dlg = new SWF.SaveFileDialog { Filter = filter };
                 }
-                if (dlg.ShowDialog() == SWF.DialogResult.OK) path = dlg.FileNames[0];
+                using (dlg)
+                    if (dlg.ShowDialog() == SWF.DialogResult.OK) path = dlg.FileNames[0];
             }
             if (!string.IsNullOrEmpty(path))
             {

@@ -115,7 +115,7 @@ namespace NETCommon
                     }
                     catch (Exception ex)
                     {
-                        OnFileSearchEvent(new FileSearchEventArgs(rootDirectory, dir, "", ex));
+                        OnFileSearchEvent(new FileSearchEventArgs(rootDirectory, d, "", ex));
                     }
                     Thread.Sleep(0);
                 }

@@ -42,10 +42,16 @@ namespace NETCommon
         public virtual void ToFile(string filePath)
         {
             XmlWriter writer = XmlWriter.Create(filePath, CreateXmlSettings(ConformanceLevel.Document, false));
-            WriteToXml(writer, true);
+            try
+            {
+                WriteToXml(writer, true);
 
-            writer.Flush();
-            writer.Close();
+                writer.Flush();
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
         /// <summary>

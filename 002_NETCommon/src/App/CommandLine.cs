@@ -27,7 +27,7 @@ namespace NETCommon.App
             foreach (string arg in args)
             {
                 //-c=true
-                string[] vs = arg.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] vs = arg.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (vs.Length == 0)
                     continue;
 
@@ -129,7 +129,9 @@ namespace NETCommon.App
         /// <returns></returns>
         public bool GetBool(string key, bool defaultValue)
         {
-            return Convert.ToBoolean(GetOption(key, defaultValue), CultureInfo.InvariantCulture);
+            // A bare flag such as /log is stored as "" and reads as true.
+            object value = GetOption(key, defaultValue);
+            return "".Equals(value) || Convert.ToBoolean(value, CultureInfo.InvariantCulture);
         }
     }
 }

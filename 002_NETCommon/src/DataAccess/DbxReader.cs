@@ -29,11 +29,13 @@ namespace NETCommon.DataAccess
         }
         public int GetInt32(string elementName, int defaultValue)
         {
-            return int.Parse(GetString(elementName, defaultValue.ToString()));
+            string s = GetString(elementName, "");
+            return s == "" ? defaultValue : int.Parse(s);
         }
         public bool GetBool(string elementName, bool defaultValue)
         {
-            return bool.Parse(GetString(elementName, defaultValue.ToString()));
+            string s = GetString(elementName, "");
+            return s == "" ? defaultValue : bool.Parse(s);
         }
         public bool Read()
         {

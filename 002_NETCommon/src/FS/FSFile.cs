@@ -146,7 +146,7 @@ namespace NETCommon.FS
             if (other == null)
                 return false;
 
-            return hash1 == other.hash1;
+            return filePath == other.filePath;
         }
         #endregion
     }

@@ -62,7 +62,7 @@ namespace NETCommon.FS
         {
             try
             {
-                readerWriterLock.AcquireReaderLock(readerTimeOut);
+                readerWriterLock.AcquireWriterLock(readerTimeOut);
                 try
                 {
                     if (queue.Count == 0)
@@ -91,22 +91,29 @@ namespace NETCommon.FS
                         if (loopc == 0)
                             break;
 
+                        // Enqueues may go on while this waits.
+                        LockCookie cookie = readerWriterLock.ReleaseLock();
                         Thread.Sleep(300);
+                        readerWriterLock.RestoreLock(ref cookie);
                     }
 
+                    // A file still in use goes back to the queue for a later try.
                     if (!dfile.IsWrittable())
+                    {
+                        queue.Enqueue(dfile);
                         return null;
+                    }
 
                     return dfile;
                 }
                 finally
                 {
-                    readerWriterLock.ReleaseReaderLock();
+                    readerWriterLock.ReleaseWriterLock();
                 }
             }
             catch
             {
-                Tracer.Trace("Failed to acquire the reader lock.");
+                Tracer.Trace("Failed to acquire the writer lock.");
                 return null;
             }
         }

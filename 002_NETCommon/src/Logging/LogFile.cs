@@ -37,7 +37,8 @@ namespace NETCommon.Logging
         /// <returns>String representing the current TimeStamp.</returns>
         private static string LogTimeStamp()
         {
-            return string.Format("[{0} {1}]", DateTime.Now.ToString("yyyy/MM/dd"), DateTime.Now.ToString("HH:mm:ss"));
+            DateTime now = DateTime.Now;
+            return string.Format("[{0} {1}]", now.ToString("yyyy/MM/dd"), now.ToString("HH:mm:ss"));
         }
 
         static LogFile()

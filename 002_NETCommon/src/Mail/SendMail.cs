@@ -61,8 +61,10 @@ namespace NETCommon.Mail
                     }
                 }
 
-                MAPI.MAPISendMail(IntPtr.Zero, (UInt32)parentWindow, ref mlMessage,
+                UInt32 error = MAPI.MAPISendMail(IntPtr.Zero, (UInt32)parentWindow, ref mlMessage,
                         (UInt32)(withDialog ? MAPI.MAPI_DIALOG : 0), 0);
+                if (error != 0)
+                    throw new InvalidOperationException("MAPISendMail failed with error " + error);
             }
             finally
             {
@@ -154,7 +156,15 @@ namespace NETCommon.Mail
                 m.Attachments.Add(a);
             }
 
-            c.Send(m);
+            try
+            {
+                c.Send(m);
+            }
+            finally
+            {
+                m.Dispose();
+                c.Dispose();
+            }
         }
 
         public static void SendSMTP(MailMessage message, String server)

@@ -107,7 +107,7 @@ namespace NETCommon.Services
            );
 
 
-      [DllImport("advapi32.dll",CharSet=CharSet.Auto)]
+      [DllImport("advapi32.dll",CharSet=CharSet.Auto, SetLastError=true)]
       private static extern int QueryServiceConfig(
             IntPtr serviceHandle,
             IntPtr qsc,
@@ -274,7 +274,7 @@ namespace NETCommon.Services
                   int ret = QueryServiceConfig(serviceHandle, IntPtr.Zero, 0, out needed);
                   if (ret == 0)
                   {
-                      uint lastErr = GetLastError();
+                      uint lastErr = (uint)Marshal.GetLastWin32Error();
                       // Any other error means the service configuration could not be queried at
                       // all.
                       if (lastErr != ERROR_INSUFFICIENT_BUFFER)

@@ -151,7 +151,10 @@ namespace NETCommon.UI.Controls
                 foreach (Color c in comboBox.Items)
                 {
                     if(c.R == value.R && c.G == value. G && c.B == value.B && c.A == value.A)
+                    {
                         comboBox.SelectedItem = c;
+                        break;
+                    }
                 }
             }
         }

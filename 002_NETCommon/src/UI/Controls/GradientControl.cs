@@ -168,15 +168,16 @@ namespace NETCommon.UI.Controls
 		/// </summary>
 		protected void DrawBackground(PaintEventArgs e) {
 			Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
-			LinearGradientBrush sbr = new LinearGradientBrush(rect, GetStartColor(), GetEndColor(), this.gradientMode);
-            e.Graphics.FillRectangle(sbr, rect);
+			using (LinearGradientBrush sbr = new LinearGradientBrush(rect, GetStartColor(), GetEndColor(), this.gradientMode))
+				e.Graphics.FillRectangle(sbr, rect);
 	
 			// The pen is centred on the rectangle outline, so only about half the border width
 			// lands inside the control on each edge.
 			if (this.borderWidth > 0) {
-				Pen p = new Pen(this.borderColor, this.borderWidth);
-				p.LineJoin = LineJoin.Miter;
-				e.Graphics.DrawRectangle(p, rect);
+				using (Pen p = new Pen(this.borderColor, this.borderWidth)) {
+					p.LineJoin = LineJoin.Miter;
+					e.Graphics.DrawRectangle(p, rect);
+				}
 			}
 		}
 
@@ -207,10 +208,12 @@ namespace NETCommon.UI.Controls
             }
 			// The text is laid out inside the rectangle using the horizontal and vertical
 			// alignment properties.
-			StringFormat drawFormat = new StringFormat();
-			drawFormat.Alignment = this.horizontalAlign;
-			drawFormat.LineAlignment = this.verticalAlign;
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(GetForeColor()), rect, drawFormat);
+			using (StringFormat drawFormat = new StringFormat())
+			using (SolidBrush brush = new SolidBrush(GetForeColor())) {
+				drawFormat.Alignment = this.horizontalAlign;
+				drawFormat.LineAlignment = this.verticalAlign;
+				e.Graphics.DrawString(this.Text, this.Font, brush, rect, drawFormat);
+			}
 		}
 		
 		/// <summary>
@@ -447,6 +450,14 @@ namespace NETCommon.UI.Controls
         }
 
         /// <summary>
+        /// Repaints so the focus rectangle shows when focus arrives, for example by keyboard.
+        /// </summary>
+        protected override void OnGotFocus(EventArgs e) {
+            base.OnGotFocus(e);
+            this.Invalidate();
+        }
+
+        /// <summary>
         /// Draws a dotted focus rectangle inside the border. For a 75 by 23 button, inflating by -2
         /// gives (2, 2, 71, 19) and the -1 steps give 70 by 18. DrawRectangle covers the width plus
         /// one pixel, so the outline spans x 2 to 72 and y 2 to 20.
@@ -458,9 +469,10 @@ namespace NETCommon.UI.Controls
                 rect.Inflate(-2, -2);
                 rect.Width -= 1;
                 rect.Height -= 1;
-                Pen p = new Pen(Color.Black);
-                p.DashStyle = DashStyle.Dot;
-                pevent.Graphics.DrawRectangle(p, rect);
+                using (Pen p = new Pen(Color.Black)) {
+                    p.DashStyle = DashStyle.Dot;
+                    pevent.Graphics.DrawRectangle(p, rect);
+                }
             }
         }
 

@@ -41,7 +41,7 @@ namespace NETCommon.UI.Controls
                         continue;
                     control.Visible = false;
                 }
-                if (!item.Control.Visible)
+                if (item.Control != null && !item.Control.Visible)
                     item.Control.Visible = true;
                 panelRight.HeaderControl.Image = item.Image;
                 panelRight.HeaderControl.Text = item.Title;

@@ -99,9 +99,10 @@ namespace NETCommon.UI.Controls
 
         public bool Remove(NavigationItem item)
         {
+            bool contained = navigationControl.TreeView.Nodes.Contains(item);
             navigationControl.TreeView.Nodes.Remove(item);
             navigationControl.RemoveItemFromContainer(item);
-            return true;
+            return contained;
         }
 
         #endregion

@@ -111,8 +111,10 @@ namespace NETCommon.UI.Forms
             set
             {
                 // Setting this does not repaint, so the change shows at the next background paint
-                // or resize.
+                // or resize. The painter takes the form's size, which may have changed meanwhile.
                 gradient = value;
+                if (draw != null)
+                    draw.Size = Size;
             }
         }
 

@@ -21,28 +21,30 @@ namespace NETCommon.UI.Utils
         {
             // A new dialog is created on every call, so no filter or folder carries over between
             // calls.
-            OpenFileDialog ofd = new OpenFileDialog();
-            ofd.Multiselect = multiselect;
+            using (OpenFileDialog ofd = new OpenFileDialog())
+            {
+                ofd.Multiselect = multiselect;
 
-            // Each null check below leaves the dialog's own default in place instead of assigning
-            // null.
-            if (initialFolder != null)
-                ofd.InitialDirectory = initialFolder;
+                // Each null check below leaves the dialog's own default in place instead of assigning
+                // null.
+                if (initialFolder != null)
+                    ofd.InitialDirectory = initialFolder;
 
-            if (initialFileName != null)
-                ofd.FileName = initialFileName;
+                if (initialFileName != null)
+                    ofd.FileName = initialFileName;
 
-            if (filter != null)
-                ofd.Filter = filter;
+                if (filter != null)
+                    ofd.Filter = filter;
 
-            // Any result other than OK, such as Cancel, gives an empty array instead of null, so
-            // callers can always read Length.
-            if (ofd.ShowDialog() != DialogResult.OK)
-                return new string[] { };
+                // Any result other than OK, such as Cancel, gives an empty array instead of null, so
+                // callers can always read Length.
+                if (ofd.ShowDialog() != DialogResult.OK)
+                    return new string[] { };
 
-            // With multiselect, FileNames holds every selected path; without it, it holds exactly
-            // one.
-            return ofd.FileNames;
+                // With multiselect, FileNames holds every selected path; without it, it holds exactly
+                // one.
+                return ofd.FileNames;
+            }
         }
 
         /// <summary>
@@ -90,20 +92,22 @@ namespace NETCommon.UI.Utils
         /// </summary>
         public static string GetSaveFileName(string filter, string initialFolder, string initialFileName)
         {
-            SaveFileDialog sfd = new SaveFileDialog();
-            if (filter != null)
-                sfd.Filter = filter;
-            if (initialFolder != null)
-                sfd.InitialDirectory = initialFolder;
-            if (initialFileName != null)
-                sfd.FileName = initialFileName;
+            using (SaveFileDialog sfd = new SaveFileDialog())
+            {
+                if (filter != null)
+                    sfd.Filter = filter;
+                if (initialFolder != null)
+                    sfd.InitialDirectory = initialFolder;
+                if (initialFileName != null)
+                    sfd.FileName = initialFileName;
 
-            // Cancel or any other non-OK result gives "", the same value the open methods use.
-            if (sfd.ShowDialog() != DialogResult.OK)
-                return "";
+                // Cancel or any other non-OK result gives "", the same value the open methods use.
+                if (sfd.ShowDialog() != DialogResult.OK)
+                    return "";
 
-            // A save dialog allows only one selection, so FileNames[0] is the chosen path.
-            return sfd.FileNames[0];
+                // A save dialog allows only one selection, so FileNames[0] is the chosen path.
+                return sfd.FileNames[0];
+            }
         }
 
         /// <summary>
@@ -135,17 +139,19 @@ namespace NETCommon.UI.Utils
         /// </summary>
         public static string SelectFolder(string inititalFolder)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
+            {
             
-            // Both null and "" skip SelectedPath, so the parameterless overload, which passes "",
-            // opens at the dialog's default location.
-            if ((inititalFolder != null) && (inititalFolder!=""))
-                fbd.SelectedPath = inititalFolder;
+                // Both null and "" skip SelectedPath, so the parameterless overload, which passes "",
+                // opens at the dialog's default location.
+                if ((inititalFolder != null) && (inititalFolder!=""))
+                    fbd.SelectedPath = inititalFolder;
             
-            if (fbd.ShowDialog() != DialogResult.OK)
-                return "";
+                if (fbd.ShowDialog() != DialogResult.OK)
+                    return "";
 
-            return fbd.SelectedPath;
+                return fbd.SelectedPath;
+            }
         }
 
         /// <summary>

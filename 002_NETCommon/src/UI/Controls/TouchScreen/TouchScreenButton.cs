@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Drawing.Drawing2D;
 
 namespace NETCommon.UI.Controls.TouchScreen
 {
@@ -43,19 +44,19 @@ namespace NETCommon.UI.Controls.TouchScreen
             Rectangle rect = ClientRectangle;
             rect.Inflate(-2, -2);
 
-            Region r = Utils.CreateRoundRect(rect);
-            g.FillRegion(Brushes.Orange, r);
+            using (Region r = Utils.CreateRoundRect(rect))
+                g.FillRegion(Brushes.Orange, r);
 
-            StringFormat sf = new StringFormat();
-            sf.LineAlignment = StringAlignment.Center;
-            sf.Alignment = StringAlignment.Center;
-
+            using (StringFormat sf = new StringFormat())
             using (Font f = new Font(Font, (clicked) ? FontStyle.Bold : FontStyle.Regular))
             {
+                sf.LineAlignment = StringAlignment.Center;
+                sf.Alignment = StringAlignment.Center;
                 g.DrawString(key.ToString(), f, Brushes.Black, rect, sf);
             }
 
-            g.DrawPath((clicked) ? Pens.Gray : Pens.Orange, Utils.CreateRoundPath(rect));
+            using (GraphicsPath path = Utils.CreateRoundPath(rect))
+                g.DrawPath((clicked) ? Pens.Gray : Pens.Orange, path);
             rect.Inflate(-1, 0);
         }
 
@@ -101,6 +102,15 @@ namespace NETCommon.UI.Controls.TouchScreen
         {
             OnClick(new EventArgs());
         }
+
+        protected override void OnClick(EventArgs e)
+        {
+            // Like a Button, a click hands the dialog result to the form, which closes a dialog.
+            Form form = FindForm();
+            if (form != null)
+                form.DialogResult = dialogResult;
+            base.OnClick(e);
+        }
         
         
         [Browsable(false)]
@@ -113,7 +123,7 @@ namespace NETCommon.UI.Controls.TouchScreen
             }
             set
             {
-                key = value;
+                key = value ?? "";
             }
         }
     }
