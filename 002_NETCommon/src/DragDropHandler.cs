@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SCO = System.ComponentModel;
 using System.Windows.Forms;
 using SIO = System.IO;
-using SCG = System.Collections.Generic;
 
 namespace NETCommon
 {

@@ -1,7 +1,6 @@
 using System;
 using SCC = System.ComponentModel;
 using SWF = System.Windows.Forms;
-using SCO = System.ComponentModel;
 
 namespace NETCommon
 {
@@ -67,7 +66,7 @@ namespace NETCommon
         /// <summary>
         /// button
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public SWF.Button Button
         {
             get { return button; }
@@ -82,7 +81,7 @@ namespace NETCommon
         /// <summary>
         /// textbox
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public SWF.TextBox TextBox
         {
             get { return textBox; }
@@ -92,7 +91,7 @@ namespace NETCommon
         /// <summary>
         /// filter
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public string Filter
         {
             get { return filter; }
@@ -102,7 +101,7 @@ namespace NETCommon
         /// <summary>
         /// type
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public FileFolderBrowserExtensionType Type
         {
             get { return type; }

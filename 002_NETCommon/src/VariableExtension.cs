@@ -1,7 +1,6 @@
 using System;
 using SCC = System.ComponentModel;
 using SWF = System.Windows.Forms;
-using SCO = System.ComponentModel;
 
 namespace NETCommon
 {
@@ -61,7 +60,7 @@ namespace NETCommon
         /// <summary>
         /// Button
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public SWF.Button Button
         {
             get { return button; }
@@ -70,7 +69,7 @@ namespace NETCommon
         /// <summary>
         /// TextBox
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public SWF.TextBox TextBox
         {
             get { return textBox; }
@@ -79,7 +78,7 @@ namespace NETCommon
         /// <summary>
         /// Variables
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public string[] Variables
         {
             get { return variables; }
@@ -89,7 +88,7 @@ namespace NETCommon
         /// <summary>
         /// VariableSeparator
         /// </summary>
-        [SCO.DesignerSerializationVisibility(SCO.DesignerSerializationVisibility.Visible)]
+        [SCC.DesignerSerializationVisibility(SCC.DesignerSerializationVisibility.Visible)]
         public char VariableSeparator
         {
             get { return variableSep; }
