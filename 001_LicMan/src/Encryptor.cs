@@ -54,13 +54,13 @@ namespace LicMan
             rij = null;
         }
 
-        private byte[] Encrypt(string thing)
+        private byte[] Encrypt(string text)
         {
             ICryptoTransform encryptor = rij.CreateEncryptor(k, iv);
             MemoryStream ms= new MemoryStream();
             CryptoStream cs = new CryptoStream(ms, encryptor, CryptoStreamMode.Write);
             StreamWriter sw = new StreamWriter(cs);
-            sw.Write(thing);
+            sw.Write(text);
             sw.Close();
             cs.Close();
             byte[] result=ms.ToArray();

@@ -14,7 +14,7 @@ namespace NETCommon
         AsyncFunctionDelegate fnStarted;
         AsyncFunctionDelegate fnStatus;
         AsyncFunctionDelegate fnCompleted;
-        ManualResetEvent e;
+        ManualResetEvent endEvent;
 
         void Post(AsyncFunctionDelegate fn, object postData)
         {
@@ -98,8 +98,8 @@ namespace NETCommon
                 completed = true;
                 asyncOp = null;
                 th = null;
-                if (e != null)
-                    e.Close();
+                if (endEvent != null)
+                    endEvent.Close();
             }
         }
 
@@ -114,7 +114,7 @@ namespace NETCommon
             // Made before the thread starts, so a Cancel right after Run can wait on it.
             try
             {
-                e = new ManualResetEvent(false);
+                endEvent = new ManualResetEvent(false);
             }
             catch { }
             th = new Thread(new ParameterizedThreadStart(delegate(object x)
@@ -134,7 +134,7 @@ namespace NETCommon
                         asyncOp = null;
                         try
                         {
-                            e.Set();
+                            endEvent.Set();
                         }
                         catch { }
                         finally
@@ -180,12 +180,12 @@ namespace NETCommon
             if (CancellationPending)
                 return;
             cancellationPending = true;
-            if (waitSec != 0 && e != null)
+            if (waitSec != 0 && endEvent != null)
             {
                 try
                 {
                     int timeOut = waitSec * 100;
-                    while (timeOut > 0 && !e.WaitOne(10, true))
+                    while (timeOut > 0 && !endEvent.WaitOne(10, true))
                     {
                         try
                         {

@@ -70,12 +70,12 @@ namespace NETCommon
         /// <returns></returns>
         public bool GetBool(string colName, bool defaultValue)
         {
-            bool b1 = false;
+            bool result = false;
 
-            if (!bool.TryParse(GetString(colName), out b1))
-                b1 = defaultValue;
+            if (!bool.TryParse(GetString(colName), out result))
+                result = defaultValue;
 
-            return b1;
+            return result;
         }
 
         /// <summary>
@@ -96,11 +96,11 @@ namespace NETCommon
         /// <returns></returns>
         public int GetInt32(string colName, int defaultValue)
         {
-            int i1 = 0;
-            if (!int.TryParse(GetString(colName), out i1))
-                i1 = defaultValue;
+            int result = 0;
+            if (!int.TryParse(GetString(colName), out result))
+                result = defaultValue;
 
-            return i1;
+            return result;
         }
 
         /// <summary>
@@ -121,11 +121,11 @@ namespace NETCommon
         /// <returns></returns>
         public float GetFloat(string colName, float defaultValue)
         {
-            float i1 = 0;
-            if (!float.TryParse(GetString(colName), NumberStyles.Any, CultureInfo.InvariantCulture, out i1))
-                i1 = defaultValue;
+            float result = 0;
+            if (!float.TryParse(GetString(colName), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+                result = defaultValue;
 
-            return i1;
+            return result;
         }
 
         /// <summary>
@@ -146,11 +146,11 @@ namespace NETCommon
         /// <returns></returns>
         public double GetDouble(string colName, double defaultValue)
         {
-            double i1 = 0;
-            if (!double.TryParse(GetString(colName), NumberStyles.Any, CultureInfo.InvariantCulture, out i1))
-                i1 = defaultValue;
+            double result = 0;
+            if (!double.TryParse(GetString(colName), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+                result = defaultValue;
 
-            return i1;
+            return result;
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ namespace pdfa
 
             // A non-empty dst both enables the copy and relaxes IsPdfa so that corrected errors
             // are accepted.
-            bool validate = !String.IsNullOrEmpty(dst);
+            bool hasDestination = !String.IsNullOrEmpty(dst);
             bool converted = false;
             Exception ex = null;
 
@@ -228,10 +228,10 @@ namespace pdfa
                 conv.PdfExportSettings.KeepOriginalMetadata = true;
                 conv.Convert(src, tmpFile);
 
-                converted = IsPdfa(conv, !validate);
+                converted = IsPdfa(conv, !hasDestination);
                 retVal = (converted) ? RetCodeSuccess : RetCodeError;
 
-                if ((validate) && (converted))
+                if ((hasDestination) && (converted))
                 {
                     // The copy overwrites an existing destination, and it happens before the
                     // finally block deletes the temporary file.

@@ -68,27 +68,27 @@ namespace NETCommon.FS
                     if (queue.Count == 0)
                         return null;
 
-                    FSFile dfile = queue.Dequeue();
-                    FSFile ll = dfile;
+                    FSFile file = queue.Dequeue();
+                    FSFile firstFile = file;
 
-                    int loopc = 100;
+                    int triesLeft = 100;
 
 
-                    while (!dfile.IsWrittable())
+                    while (!file.IsWrittable())
                     {
-                        IfDebug("dequeueing: " + dfile.FilePath);
+                        IfDebug("dequeueing: " + file.FilePath);
 
-                        queue.Enqueue(dfile);
-                        dfile = queue.Dequeue();
+                        queue.Enqueue(file);
+                        file = queue.Dequeue();
 
-                        if (dfile.Equals(ll))
+                        if (file.Equals(firstFile))
                         {
                             break;
                         }
 
                         // only retries 100 times
-                        --loopc;
-                        if (loopc == 0)
+                        --triesLeft;
+                        if (triesLeft == 0)
                             break;
 
                         // Enqueues may go on while this waits.
@@ -98,13 +98,13 @@ namespace NETCommon.FS
                     }
 
                     // A file still in use goes back to the queue for a later try.
-                    if (!dfile.IsWrittable())
+                    if (!file.IsWrittable())
                     {
-                        queue.Enqueue(dfile);
+                        queue.Enqueue(file);
                         return null;
                     }
 
-                    return dfile;
+                    return file;
                 }
                 finally
                 {

@@ -30,7 +30,7 @@ namespace NETCommon.FS
         private AsyncFunction reader;
 
 
-        private void completed(object data)
+        private void ReaderCompleted(object data)
         {
             try
             {
@@ -44,7 +44,7 @@ namespace NETCommon.FS
             reader = null;
         }
 
-        private void readfiles(object data)
+        private void ReadFiles(object data)
         {
             while (!reader.CancellationPending)
             {
@@ -327,8 +327,8 @@ namespace NETCommon.FS
                 if (reader != null) 
                     return;
 
-                reader = new AsyncFunction(new AsyncFunction.AsyncFunctionDelegate(this.completed));
-                reader.Run(new AsyncFunction.AsyncFunctionDelegate(this.readfiles));
+                reader = new AsyncFunction(new AsyncFunction.AsyncFunctionDelegate(this.ReaderCompleted));
+                reader.Run(new AsyncFunction.AsyncFunctionDelegate(this.ReadFiles));
             }
         }
 

@@ -13,7 +13,7 @@ namespace NETCommon.Logging
 
         static char mainSeparatorChar = '-';
         static char secondarySeparatorChar = '-';
-        static int sepatatorCount = 100;
+        static int separatorCount = 100;
         static string mainSeparator;
         static string secondarySeparator;
         static bool writeTimeStamp = true;
@@ -22,7 +22,7 @@ namespace NETCommon.Logging
         {
             StringBuilder sb = new StringBuilder();
             StringBuilder sb2 = new StringBuilder();
-            for (int i = 0; i < sepatatorCount; i++)
+            for (int i = 0; i < separatorCount; i++)
             {
                 sb.Append(mainSeparatorChar);
                 sb2.Append(secondarySeparatorChar);

@@ -160,9 +160,9 @@ namespace NETCommon.Services
       /// <param name="serviceName"></param>
       public bool DeleteService(string serviceName)
       {
-          // keepOpen is true when the SCM was closed on entry, and in that case the outer finally
+          // wasClosed is true when the SCM was closed on entry, and in that case the outer finally
           // closes it again.
-          bool keepOpen = !IsSCManagerOpen;
+          bool wasClosed = !IsSCManagerOpen;
           try
           {
               if (OpenSCManager())
@@ -189,7 +189,7 @@ namespace NETCommon.Services
           }
           finally
           {
-              if (keepOpen)
+              if (wasClosed)
                   CloseSCManager();
           }
       }
@@ -219,7 +219,7 @@ namespace NETCommon.Services
       {
             // Same open-and-close rule as DeleteService: the SCM is closed at the end only if this
             // call opened it.
-            bool keepOpen = !IsSCManagerOpen;
+            bool wasClosed = !IsSCManagerOpen;
             try
             {
                 if (!OpenSCManager())
@@ -245,7 +245,7 @@ namespace NETCommon.Services
             }
             finally
             {
-                if (keepOpen)
+                if (wasClosed)
                     CloseSCManager();
             }
       }
@@ -255,7 +255,7 @@ namespace NETCommon.Services
       /// </summary>
       public string GetServiceAccount(string serviceName)
       {
-          bool keepOpen = !IsSCManagerOpen;
+          bool wasClosed = !IsSCManagerOpen;
           try
           {
               if (!OpenSCManager())
@@ -308,7 +308,7 @@ namespace NETCommon.Services
           }
           finally
           {
-              if (keepOpen)
+              if (wasClosed)
                   CloseSCManager();
           }
       }

@@ -541,13 +541,13 @@ namespace NETCommon.Shell
             int EntriesRead = 0;
             int TotalEntries = 0;
             int Resume = 0;
-            int w95ret = 0;
+            int result = 0;
             do
             {
                 IntPtr pBuf = IntPtr.Zero;
                 try
                 {
-                    w95ret = NetShareEnum(
+                    result = NetShareEnum(
                                                 null,
                                                 REMOTE_NAME_INFO_LEVEL,
                                                 ref pBuf,
@@ -555,7 +555,7 @@ namespace NETCommon.Shell
                                                 ref EntriesRead,
                                                 ref TotalEntries,
                                                 ref Resume);
-                    if (w95ret == 0 || w95ret == ERROR_MORE_DATA)
+                    if (result == 0 || result == ERROR_MORE_DATA)
                     {
                         IntPtr tmp = pBuf;
                         for (int i = 0; i < (int)EntriesRead; i++)
@@ -575,7 +575,7 @@ namespace NETCommon.Shell
                         NetApiBufferFree(pBuf);
                 }
             }
-            while (w95ret == FileName.ERROR_MORE_DATA);
+            while (result == FileName.ERROR_MORE_DATA);
 
             return "";
         }

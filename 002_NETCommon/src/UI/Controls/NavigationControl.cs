@@ -8,20 +8,20 @@ namespace NETCommon.UI.Controls
 {
     public partial class NavigationControl : UserControl
     {
-        GradientControl draw;
+        GradientControl painter;
         
         public NavigationControl()
         {
             InitializeComponent();
 
-            draw = new GradientControl();
-            draw.BorderWidth = 2;
-            draw.Visible = false;
-            draw.Left = draw.Top = 0;
-            draw.Width = Width;
-            draw.Height = Height;
-            draw.StartColor = SystemColors.Control;
-            draw.EndColor = SystemColors.Control;
+            painter = new GradientControl();
+            painter.BorderWidth = 2;
+            painter.Visible = false;
+            painter.Left = painter.Top = 0;
+            painter.Width = Width;
+            painter.Height = Height;
+            painter.StartColor = SystemColors.Control;
+            painter.EndColor = SystemColors.Control;
 
             panelLeft.BackgroundControl.StartColor = SystemColors.Window;
             panelLeft.BackgroundControl.EndColor = SystemColors.Window;

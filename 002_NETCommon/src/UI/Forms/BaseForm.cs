@@ -18,7 +18,7 @@ namespace NETCommon.UI.Forms
     /// </summary>
     public class BaseForm : System.Windows.Forms.Form
     {
-        private GradientControl draw;
+        private GradientControl painter;
         private bool gradient = false;
 
         /// <summary>
@@ -31,15 +31,15 @@ namespace NETCommon.UI.Forms
             // designer's ClientSize of 398x233 when the painter is sized below.
             InitializeComponent();
             //sets the basic look of the window.
-            draw = new GradientControl();
-            draw.Left = draw.Top = 0;
-            draw.Width = this.Width;
-            draw.Height = this.Height;
+            painter = new GradientControl();
+            painter.Left = painter.Top = 0;
+            painter.Width = this.Width;
+            painter.Height = this.Height;
             // The painter stays invisible, because it is used only through DrawControlBackground
             // calls from this form.
-            draw.Visible = false;
-            draw.StartColor = System.Drawing.SystemColors.Control;
-            draw.EndColor = Color.WhiteSmoke;
+            painter.Visible = false;
+            painter.StartColor = System.Drawing.SystemColors.Control;
+            painter.EndColor = Color.WhiteSmoke;
         }
 
         protected override void OnLoad(EventArgs e)
@@ -53,19 +53,19 @@ namespace NETCommon.UI.Forms
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            // The null check covers size changes raised before the constructor has created draw,
+            // The null check covers size changes raised before the constructor has created painter,
             // such as while InitializeComponent sets ClientSize.
-            if (draw != null && gradient)
+            if (painter != null && gradient)
             {
-                draw.Left = draw.Top = 0;
-                draw.Width = this.Width;
-                draw.Height = this.Height;
+                painter.Left = painter.Top = 0;
+                painter.Width = this.Width;
+                painter.Height = this.Height;
                 // Repaints at once on every resize, using a temporary Graphics that the using
                 // block disposes, with a clip rectangle covering the whole form.
                 using (Graphics g = this.CreateGraphics())
                 {
                     PaintEventArgs n = new PaintEventArgs(g, new Rectangle(0, 0, this.Width, this.Height));
-                    draw.DrawControlBackground(n);
+                    painter.DrawControlBackground(n);
                 }
             }
         }
@@ -74,8 +74,8 @@ namespace NETCommon.UI.Forms
         {
             // The base call fills with BackColor first, and the gradient is then drawn over it.
             base.OnPaintBackground(e);
-            if (draw != null && gradient)
-                draw.DrawControlBackground(e);
+            if (painter != null && gradient)
+                painter.DrawControlBackground(e);
         }
 
         protected override void OnClosed(EventArgs e)
@@ -113,8 +113,8 @@ namespace NETCommon.UI.Forms
                 // Setting this does not repaint, so the change shows at the next background paint
                 // or resize. The painter takes the form's size, which may have changed meanwhile.
                 gradient = value;
-                if (draw != null)
-                    draw.Size = Size;
+                if (painter != null)
+                    painter.Size = Size;
             }
         }
 

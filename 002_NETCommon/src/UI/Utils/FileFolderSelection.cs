@@ -137,15 +137,15 @@ namespace NETCommon.UI.Utils
         /// <summary>
         /// SelectFolder
         /// </summary>
-        public static string SelectFolder(string inititalFolder)
+        public static string SelectFolder(string initialFolder)
         {
             using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
             
                 // Both null and "" skip SelectedPath, so the parameterless overload, which passes "",
                 // opens at the dialog's default location.
-                if ((inititalFolder != null) && (inititalFolder!=""))
-                    fbd.SelectedPath = inititalFolder;
+                if ((initialFolder != null) && (initialFolder!=""))
+                    fbd.SelectedPath = initialFolder;
             
                 if (fbd.ShowDialog() != DialogResult.OK)
                     return "";

@@ -10,36 +10,36 @@ namespace NETCommon.UI.Controls.TouchScreen
     /// </summary>
     public static class Utils
     {
-        private static int defRad = 16;
+        private static int defaultRadius = 16;
 
         /// <summary>
-        /// Gets or sets the default region rad.
+        /// Gets or sets the default region radius.
         /// </summary>
         public static int DefaultRadius
         {
-            get { return Utils.defRad; }
-            set { Utils.defRad = value; }
+            get { return Utils.defaultRadius; }
+            set { Utils.defaultRadius = value; }
         }
 
 
         /// <summary>
-        /// Creates a rounded rectangle with the given rad.
+        /// Creates a rounded rectangle with the given radius.
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static Region CreateRoundRect(Rectangle r, int ra)
+        public static Region CreateRoundRect(Rectangle r, int radius)
         {
-            return new Region(CreateRoundPath(r, ra));
+            return new Region(CreateRoundPath(r, radius));
         }
 
         /// <summary>
-        /// Creates a round rect with the default rad.
+        /// Creates a round rect with the default radius.
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
         public static Region CreateRoundRect(Rectangle r)
         {
-            return new Region(CreateRoundPath(r, Utils.defRad));
+            return new Region(CreateRoundPath(r, Utils.defaultRadius));
         }
 
         /// <summary>
@@ -49,30 +49,29 @@ namespace NETCommon.UI.Controls.TouchScreen
         /// <returns></returns>
         public static GraphicsPath CreateRoundPath(Rectangle r)
         {
-            return CreateRoundPath(r, defRad);
+            return CreateRoundPath(r, defaultRadius);
         }
 
         /// <summary>
-        /// Creates a round rect with the given rad.
+        /// Creates a round rect with the given radius.
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static GraphicsPath CreateRoundPath(Rectangle r, int ra)
+        public static GraphicsPath CreateRoundPath(Rectangle r, int radius)
         {
             GraphicsPath path = new GraphicsPath();
 
-            int er = ra;
-            path.AddArc(r.Left, r.Top, er, er, 180, 90);
-            path.AddLine(r.Left + er / 2, r.Top, r.Right - er / 2, r.Top);
+            path.AddArc(r.Left, r.Top, radius, radius, 180, 90);
+            path.AddLine(r.Left + radius / 2, r.Top, r.Right - radius / 2, r.Top);
 
-            path.AddArc(r.Right - er, r.Top, er, er, 270, 90);
-            path.AddLine(r.Right, r.Top + er / 2, r.Right, r.Bottom - er / 2);
+            path.AddArc(r.Right - radius, r.Top, radius, radius, 270, 90);
+            path.AddLine(r.Right, r.Top + radius / 2, r.Right, r.Bottom - radius / 2);
 
-            path.AddArc(r.Right - er, r.Bottom - er, er, er, 0, 90);
-            path.AddLine(r.Left + er / 2, r.Bottom, r.Right - er / 2, r.Bottom);
+            path.AddArc(r.Right - radius, r.Bottom - radius, radius, radius, 0, 90);
+            path.AddLine(r.Left + radius / 2, r.Bottom, r.Right - radius / 2, r.Bottom);
 
-            path.AddArc(r.Left, r.Bottom - er, er, er, 90, 90);
-            path.AddLine(r.Left, r.Top + er / 2, r.Left, r.Bottom - er / 2);
+            path.AddArc(r.Left, r.Bottom - radius, radius, radius, 90, 90);
+            path.AddLine(r.Left, r.Top + radius / 2, r.Left, r.Bottom - radius / 2);
             path.CloseFigure();
 
             return path;
