@@ -137,9 +137,6 @@ namespace NETCommon
                             endEvent.Set();
                         }
                         catch { }
-                        finally
-                        {
-                        }
                     }
                 }));
             th.Start(data);

@@ -113,7 +113,7 @@ namespace NETCommon
             {
                 foreach (T t in queue)
                 {
-                    if (pred(t) == true)
+                    if (pred(t))
                         return t;
                 }
             }

@@ -60,7 +60,7 @@ namespace pdfa
             if (cmdLine.IsOptionExists("?"))
             {
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.converter_usage, "PDFA Converter", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                return 0;
+                return RetCodeSuccess;
             }
 
             // The license is unlocked only when Test succeeds; a failed Test stops the run only on
@@ -142,7 +142,7 @@ namespace pdfa
             else
                 logAppend = false;
 
-            int retVal = 0;
+            int retVal = RetCodeSuccess;
 
             if (validate)
             {
@@ -207,7 +207,7 @@ namespace pdfa
         /// </summary>
         static int Process(string src, string dst, string log, bool appendLog)
         {
-            int retVal = 0;
+            int retVal = RetCodeSuccess;
 
             string tmpFile = NETCommon.Shell.FileName.GetTempFile("pdf");
 
@@ -258,7 +258,7 @@ namespace pdfa
             // otherwise.
             foreach (PdfNET.Pdfa.PdfAException err in conv.Errors)
             {
-                string msg = String.Format("{0}: {1}", ((err.Warning) ? "Warning" : "Error"), ((Exception)err).Message);
+                string msg = String.Format("{0}: {1}", ((err.Warning) ? "Warning" : "Error"), err.Message);
                 // The 10 removed characters are the space and the word "corrected", e.g. "Error:
                 // Font not embedded - corrected" becomes "Error: Font not embedded" after trimming
                 // the spaces and the dash.

@@ -106,8 +106,7 @@ namespace NETCommon.App
         /// <returns></returns>
         public Enum GetEnum(string key, Enum defaultValue)
         {
-            Enum en = (Enum)Enum.Parse(defaultValue.GetType(), GetString(key, defaultValue.ToString()), true);
-            return en;
+            return (Enum)Enum.Parse(defaultValue.GetType(), GetString(key, defaultValue.ToString()), true);
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace NETCommon.App
                 commonProgramsPath = Path.Combine(commonProgramsPath, "GalviVel");
                 string assemblyName = args.Name.Substring(0, args.Name.IndexOf(','))+".dll";
                 string dllPath = Path.Combine(commonProgramsPath, assemblyName);
-                Assembly ret = Assembly.LoadFile(dllPath);
-                return ret;
+                return Assembly.LoadFile(dllPath);
             }
             catch { return null; }
         }

@@ -27,10 +27,7 @@ namespace NETCommon.App
 
         public static bool Init(string[] args, string appTitle, string appName)
         {
-            if (commandLine != null)
-                commandLine = new CommandLine(args);
-            else
-                commandLine = new CommandLine(args);
+            commandLine = new CommandLine(args);
 
             UI.Utils.AppMessageBox.Caption = appTitle;
             applicationName = appName;

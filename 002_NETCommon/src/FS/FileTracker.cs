@@ -201,7 +201,6 @@ namespace NETCommon.FS
 
             fs.MaxFilesToRead = maxFilesToRead;
             fs.GetFiles(folderPath, subfolders);
-            return;
         }
 
         //---------------------------------------------

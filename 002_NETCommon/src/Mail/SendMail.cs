@@ -62,7 +62,7 @@ namespace NETCommon.Mail
                 }
 
                 UInt32 error = MAPI.MAPISendMail(IntPtr.Zero, (UInt32)parentWindow, ref mlMessage,
-                        (UInt32)(withDialog ? MAPI.MAPI_DIALOG : 0), 0);
+                        withDialog ? MAPI.MAPI_DIALOG : 0, 0);
                 if (error != 0)
                     throw new InvalidOperationException("MAPISendMail failed with error " + error);
             }

@@ -166,8 +166,7 @@ namespace NETCommon.Shell
 
             path = Path.Combine(path , fileName); 
 
-            string nPath = path;
-            return nPath;
+            return path;
         }
 
         public static void SafeDeleteFiles(string[] files)
@@ -555,10 +554,10 @@ namespace NETCommon.Shell
                                                 ref EntriesRead,
                                                 ref TotalEntries,
                                                 ref Resume);
-                    if (result == 0 || result == ERROR_MORE_DATA)
+                    if (result == NERR_Success || result == ERROR_MORE_DATA)
                     {
                         IntPtr tmp = pBuf;
-                        for (int i = 0; i < (int)EntriesRead; i++)
+                        for (int i = 0; i < EntriesRead; i++)
                         {
                             SHARE_INFO_2 strSI2 = (SHARE_INFO_2)Marshal.PtrToStructure(tmp, typeof(SHARE_INFO_2));
                             if (strSI2.shi2_path.ToLower() == localPath.ToLower())
@@ -633,7 +632,6 @@ namespace NETCommon.Shell
         /// <returns>The path of a new file existing in new Root Folder</returns>
         public static string ChangeFolderOfFile(string file, string fileRootFolder, string newRootFolder)
         {
-            string fileName;
             string newFolder;
             string oldFolder;
 
@@ -650,7 +648,7 @@ namespace NETCommon.Shell
             }
 
             newFolder += '\\';
-            newFolder += fileName = Path.GetFileName(file);
+            newFolder += Path.GetFileName(file);
             return newFolder;
         }
 

@@ -40,15 +40,14 @@ namespace NETCommon.Variables
         {
             if (addStandardFolderVariables)
             {
-                string fldr;
-                dictFolders["PROCESS_FOLDER"] = fldr = this["PROCESS_FOLDER"] = Folders.GetCurrentProcessFolder();
-                dictFolders["USER_APPDATA_FOLDER"] = fldr = this["USER_APPDATA_FOLDER"] = Folders.GetAppDataFolder();
-                dictFolders["COMMON_APPDATA_FOLDER"] = fldr = this["COMMON_APPDATA_FOLDER"] = NETCommon.Shell.Folders.GetCommonAppDataFolder();
-                dictFolders["MYDOCUMENTS_FOLDER"] = fldr = this["MYDOCUMENTS_FOLDER"] = Folders.GetMyDocumentsFolder();
-                dictFolders["DESKTOP_FOLDER"] = fldr = this["DESKTOP_FOLDER"] = Folders.GetDesktopFolder();
-                dictFolders["MAYCOMPUTER_FOLDER"] = fldr = this["MAYCOMPUTER_FOLDER"] = Folders.GetGalviVelFolder();
-                dictFolders["TEMP_FOLDER"] = fldr = this["TEMP_FOLDER"] = Folders.GetTempFolder();
-                dictFolders["PROGRAM_FILES_FOLDER"] = fldr = this["PROGRAM_FILES_FOLDER"] = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                dictFolders["PROCESS_FOLDER"] = this["PROCESS_FOLDER"] = Folders.GetCurrentProcessFolder();
+                dictFolders["USER_APPDATA_FOLDER"] = this["USER_APPDATA_FOLDER"] = Folders.GetAppDataFolder();
+                dictFolders["COMMON_APPDATA_FOLDER"] = this["COMMON_APPDATA_FOLDER"] = NETCommon.Shell.Folders.GetCommonAppDataFolder();
+                dictFolders["MYDOCUMENTS_FOLDER"] = this["MYDOCUMENTS_FOLDER"] = Folders.GetMyDocumentsFolder();
+                dictFolders["DESKTOP_FOLDER"] = this["DESKTOP_FOLDER"] = Folders.GetDesktopFolder();
+                dictFolders["MAYCOMPUTER_FOLDER"] = this["MAYCOMPUTER_FOLDER"] = Folders.GetGalviVelFolder();
+                dictFolders["TEMP_FOLDER"] = this["TEMP_FOLDER"] = Folders.GetTempFolder();
+                dictFolders["PROGRAM_FILES_FOLDER"] = this["PROGRAM_FILES_FOLDER"] = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             }
         }
 
@@ -100,9 +99,8 @@ namespace NETCommon.Variables
 
         public void SetVariables(NameValueCollection variables)
         {
-            string varName;
             foreach (string key in variables.AllKeys)
-                SetVariable(varName = key, variables[varName]);
+                SetVariable(key, variables[key]);
         }
 
     }

@@ -167,8 +167,7 @@ namespace NETCommon.UI.Controls
         public void SelectColorByName(string name)
         {
             try{
-                Color c = Color.FromName(name);
-                SelectedColor = c;
+                SelectedColor = Color.FromName(name);
             }
             catch{
             }

@@ -194,7 +194,7 @@ namespace NETCommon.UI.Controls
 				int imgX = 5; 
 				// Centres the image in the full height, ignoring the border; an image taller than
 				// the control gets a negative y and is clipped.
-				int imgY = (int)(this.Height - this.image.Height) / 2;
+				int imgY = (this.Height - this.image.Height) / 2;
 				switch (this.imageAlign) {
 					case ImageAlignEnum.Left :
 						rect.X += this.image.Width + 10;

@@ -52,7 +52,7 @@ namespace NETCommon.UI.Controls.TouchScreen
             {
                 sf.LineAlignment = StringAlignment.Center;
                 sf.Alignment = StringAlignment.Center;
-                g.DrawString(key.ToString(), f, Brushes.Black, rect, sf);
+                g.DrawString(key, f, Brushes.Black, rect, sf);
             }
 
             using (GraphicsPath path = Utils.CreateRoundPath(rect))
