@@ -148,7 +148,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="ext">Extension</param>
         /// <returns>Temporary Random Path and file name</returns>
-        public static string GetTempFile(string ext)//ok
+        public static string GetTempFile(string ext)
         {
             string path = Path.GetTempPath(); // ex: "c:\\users\\<user>\\local settings\\tmp\\"
             path = Path.Combine(path, TmpFolderName);
@@ -196,7 +196,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="filePath">File Path</param>
         /// <returns></returns>
-        public static bool SafeDeleteFile(string filePath)//ok
+        public static bool SafeDeleteFile(string filePath)
         {
             try
             {
@@ -244,7 +244,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="filePath">File Path</param>
         /// <returns>true if successfull</returns>
-        public static bool SafeLaunchFile(string filePath)//ok
+        public static bool SafeLaunchFile(string filePath)
         {
             try
             {
@@ -328,7 +328,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="filePath">Endereo do file</param>
         /// <returns>True se o file existe</returns>
-        public static bool SafeFileExists(string filePath)//OK
+        public static bool SafeFileExists(string filePath)
         {
             if (string.IsNullOrEmpty(filePath)) return false;
 
@@ -347,7 +347,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="folderPath">Endereo da pasta</param>
         /// <returns>True se a pasta existe</returns>
-        public static bool SafeFolderExists(string folderPath)//ok
+        public static bool SafeFolderExists(string folderPath)
         {
             if (string.IsNullOrEmpty(folderPath)) return false;
 
@@ -366,7 +366,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="folder">Endereo da pasta</param>
         /// <returns>True se pasta criada com sucesso</returns>
-        public static bool SafeCreateFolder(string folder)//ok
+        public static bool SafeCreateFolder(string folder)
         {
             if (string.IsNullOrEmpty(folder)) return false;
 
@@ -386,7 +386,7 @@ namespace NETCommon.Shell
         /// </summary>
         /// <param name="filePath">File Path</param>
         /// <returns>Size in bytes, or 0 if the file does not exixts</returns>
-        public static long SafeGetFileSize(string filePath)//ok
+        public static long SafeGetFileSize(string filePath)
         {
             try
             {
