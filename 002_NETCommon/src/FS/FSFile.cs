@@ -107,7 +107,7 @@ namespace NETCommon.FS
         /// Gets whether the file is readable - current users is allowed to open for writting.
         /// </summary>
         /// <returns></returns>
-        internal bool IsWrittable()
+        internal bool IsWritable()
         {
             try
             {

@@ -74,7 +74,7 @@ namespace NETCommon.FS
                     int triesLeft = 100;
 
 
-                    while (!file.IsWrittable())
+                    while (!file.IsWritable())
                     {
                         IfDebug("dequeueing: " + file.FilePath);
 
@@ -98,7 +98,7 @@ namespace NETCommon.FS
                     }
 
                     // A file still in use goes back to the queue for a later try.
-                    if (!file.IsWrittable())
+                    if (!file.IsWritable())
                     {
                         queue.Enqueue(file);
                         return null;
