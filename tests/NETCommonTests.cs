@@ -435,6 +435,14 @@ namespace Tests
 
                 Assert.Null(dequeue.Result);
                 Assert.Equal(9, queue.SafeCount);
+
+                FSFileQueue gone = new FSFileQueue();
+                string deleted = Path.Combine(dir, "deleted.pdf");
+                File.WriteAllText(deleted, "x");
+                gone.Enqueue(new FSFile { FilePath = deleted }, false);
+                File.Delete(deleted);
+                Assert.Null(gone.Dequeue());
+                Assert.Equal(0, gone.SafeCount);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using NETCommon.Shell;
 
 namespace NETCommon.FS
 {
@@ -97,10 +98,11 @@ namespace NETCommon.FS
                         readerWriterLock.RestoreLock(ref cookie);
                     }
 
-                    // A file still in use goes back to the queue for a later try.
+                    // A file still in use goes back to the queue for a later try; a missing one is dropped.
                     if (!file.IsWritable())
                     {
-                        queue.Enqueue(file);
+                        if (FileName.SafeFileExists(file.FilePath))
+                            queue.Enqueue(file);
                         return null;
                     }
 
